@@ -15,6 +15,7 @@ namespace Steam_ID_Converter {
         private Label labelInvalidCommunityID;
         private LinkLabel linkLabel1;
         private IContainer components = null;
+        private bool updatingFromSteamID = false;
 
         public MainForm() {
             this.InitializeComponent();
@@ -85,16 +86,18 @@ namespace Steam_ID_Converter {
                 return;
             }
 
-            if (tbSteamID.Text.StartsWith("STEAM_0:")) {
+            // Setting the community box raises tbCommunityID_TextChanged, which leaves this box as
+            // typed while updatingFromSteamID is set.
+            updatingFromSteamID = true;
+            if (tbSteamID.Text.StartsWith("STEAM_0:") && GetAuthServer(tbSteamID.Text) < 2) {
                 labelInvalidSteamID.Text = "";
-                // Setting this box raises tbCommunityID_TextChanged, which writes back here. The
-                // exchange stops once the recomputed text equals the current text.
                 tbCommunityID.Text = ToCommunityID(GetSteamAccount(tbSteamID.Text), GetAuthServer((tbSteamID.Text)));
             }
-            else if (!(tbSteamID.Text.StartsWith("STEAM_0:")) && (tbSteamID.Text != "")) {
+            else if (!(tbSteamID.Text.StartsWith("STEAM_0:") && GetAuthServer(tbSteamID.Text) < 2) && (tbSteamID.Text != "")) {
                 labelInvalidSteamID.Text = "Invalid Steam ID";
                 tbCommunityID.Text = "";
             }
+            updatingFromSteamID = false;
         }
         private void buttonViewProfile_Click(object sender, EventArgs e) {
             // Opens the default browser with whatever the community box holds.
@@ -103,12 +106,12 @@ namespace Steam_ID_Converter {
         private void tbCommunityID_TextChanged(object sender, EventArgs e) {
             if (tbCommunityID.Text == "") {
                 labelInvalidCommunityID.Text = "";
-                tbSteamID.Text = "";
+                if (!updatingFromSteamID) tbSteamID.Text = "";
                 return;
             }
 
             try {
-                tbSteamID.Text = ToSteamID(long.Parse(tbCommunityID.Text));
+                if (!updatingFromSteamID) tbSteamID.Text = ToSteamID(long.Parse(tbCommunityID.Text));
                 labelInvalidCommunityID.Text = "";
             }
             catch {

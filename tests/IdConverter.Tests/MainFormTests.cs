@@ -15,15 +15,21 @@ namespace Steam_ID_Converter.Tests {
         public void SteamIdGivesCommunityId() {
             using (MainForm form = new MainForm()) {
                 Control steam = form.Controls["tbSteamID"], community = form.Controls["tbCommunityID"];
+                steam.Text = "STEAM_0:";
+                Assert.Equal("76561197960265728", community.Text);
+                Assert.Equal("STEAM_0:", steam.Text);
+
+                steam.Text = "TEAM_0:";
+                Assert.Equal("Invalid Steam ID", form.Controls["labelInvalidSteamID"].Text);
+                Assert.Equal("", community.Text);
+                Assert.Equal("TEAM_0:", steam.Text);
+
                 steam.Text = "STEAM_0:1:12345";
                 Assert.Equal("76561197960290419", community.Text);
                 Assert.Equal("STEAM_0:1:12345", steam.Text);
 
                 steam.Text = "";
                 Assert.Equal("", community.Text);
-
-                steam.Text = "12345";
-                Assert.Equal("Invalid Steam ID", form.Controls["labelInvalidSteamID"].Text);
             }
         }
 
