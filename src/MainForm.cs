@@ -49,16 +49,13 @@ namespace Steam_ID_Converter {
             // Reverses the formula. Example: 76561197960265730 gives y 0 and z 1, so
             // "STEAM_0:0:1".
             z = ((communityid - 76561197960265728 - y) / 2);
-            string x = "STEAM_0:" + y + ":" + z;
-
-            return x;
+            return "STEAM_0:" + y + ":" + z;
         }
         private static long GetAuthServer(string steamid) {
             try {
                 // Index 8 is the character right after "STEAM_0:". A missing or non-digit
                 // character yields 0.
-                long i = long.Parse(steamid[8].ToString());
-                return i;
+                return long.Parse(steamid[8].ToString());
             }
             catch {
                 return 0;
@@ -68,8 +65,7 @@ namespace Steam_ID_Converter {
             try {
                 // Drops the ten-character "STEAM_0:Y:" prefix. Partial or non-numeric input yields
                 // 0, so the base number is shown while typing.
-                long i = long.Parse(steamid.Remove(0, 10));
-                return i;
+                return long.Parse(steamid.Remove(0, 10));
             }
             catch {
                 return 0;
