@@ -87,7 +87,7 @@ namespace Steam_ID_Converter {
             updatingFromSteamID = true;
             if (tbSteamID.Text.StartsWith("STEAM_0:") && GetAuthServer(tbSteamID.Text) < 2) {
                 labelInvalidSteamID.Text = "";
-                tbCommunityID.Text = ToCommunityID(GetSteamAccount(tbSteamID.Text), GetAuthServer((tbSteamID.Text)));
+                tbCommunityID.Text = ToCommunityID(GetSteamAccount(tbSteamID.Text), GetAuthServer(tbSteamID.Text));
             }
             else if (!(tbSteamID.Text.StartsWith("STEAM_0:") && GetAuthServer(tbSteamID.Text) < 2) && (tbSteamID.Text != "")) {
                 labelInvalidSteamID.Text = "Invalid Steam ID";
